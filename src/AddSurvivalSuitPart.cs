@@ -29,6 +29,8 @@ public class AddSurvivalSuitPart : MonoBehaviour {
                 dist = a;
             }
         }
+        // Each opened crate, won or empty, is one fewer for CheckCount.
+        GameController.Instance.Count--;
      
     
            

@@ -33,6 +33,9 @@ public class ArmoryItemSprite : MonoBehaviour {
             // Negated values take back the max-stat bonuses the clothing added.
             GameController.Instance.playerData.ChangeMaxStats(
        -ClothItem.AddHealth, -ClothItem.AddEnergy, -ClothItem.AddWarm, -ClothItem.WarmCoaf);
+
+            // The slot is empty now, so a second click gives nothing back.
+            Type = ItemType.None;
         }
     }
 }

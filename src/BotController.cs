@@ -75,10 +75,6 @@ public class BotController : MonoBehaviour
             hasSound = true;
         }
 
-        // This assignment runs unconditionally, so hasSound is true even when a clip is missing;
-        // PlaySound then reads clip.name on that null clip.
-        hasSound = true;
-
         // Only one of animation or animator is fetched; IsAnimation must stay fixed after Awake or
         // the other field is null when used.
         if (IsAnimation)

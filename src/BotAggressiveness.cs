@@ -1,0 +1,6 @@
+public enum BotAggressiveness {
+    Aggressive,
+    Calm,
+    Weak,
+    Flee
+}

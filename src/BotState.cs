@@ -1,0 +1,7 @@
+public enum BotState {
+    Idle,
+    Walk,
+    Run,
+    Attack,
+    Death
+}

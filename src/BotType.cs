@@ -1,0 +1,4 @@
+public enum BotType {
+    Ground,
+    Fish
+}

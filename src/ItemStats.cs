@@ -1,0 +1,5 @@
+/// <summary>
+/// What the game knows of an item type; clothing has ClothesStats.
+/// </summary>
+public class ItemStats {
+}

@@ -1,0 +1,6 @@
+public enum ItemType {
+    None,
+    FriedMeat,
+    SurvivalSuitPart,
+    Jacket
+}
