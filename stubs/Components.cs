@@ -60,7 +60,11 @@ namespace UnityEngine
     {
         string playing;
         public void CrossFade(string animation) => playing = animation;
-        public bool Play(string animation) => (playing = animation) != null;
+        public bool Play(string animation)
+        {
+            playing = animation;
+            return true;
+        }
         public bool IsPlaying(string name) => playing == name;
     }
 
@@ -69,8 +73,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class Sprite : Object { }

@@ -68,7 +68,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static int GetInt(string key) => Prefs.TryGetValue(key, out var v) ? int.Parse(v) : 0;
-        public static float GetFloat(string key) => Prefs.TryGetValue(key, out var v) ? float.Parse(v, CultureInfo.InvariantCulture) : 0;
         public static string GetString(string key) => Prefs.TryGetValue(key, out var v) ? v : "";
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
