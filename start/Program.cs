@@ -33,6 +33,7 @@ public static class Program
     }
 
     static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+    static int Count(ItemType type) => game.Slots.Where(s => s.Type == type).Sum(s => s.Count);
     static GameObject[] Crates() => GameObject.FindGameObjectsWithTag("Boxs");
     static string Where(GameObject go) => go.name + " at " + go.transform.position;
 
@@ -40,10 +41,10 @@ public static class Program
     {
         var opener = player.GetComponent<AddSurvivalSuitPart>();
         player.position = crate.transform.position + new Vector3(1, 0, 0);
-        int parts = game.Slots.Where(s => s.Type == ItemType.SurvivalSuitPart).Sum(s => s.Count);
+        int parts = Count(ItemType.SurvivalSuitPart);
         opener.addSurvivalPart();
         opener.CheckCount();
-        int found = game.Slots.Where(s => s.Type == ItemType.SurvivalSuitPart).Sum(s => s.Count) - parts;
+        int found = Count(ItemType.SurvivalSuitPart) - parts;
         Say($"Opened {crate.name}: {(game.msgBoxEmpty.activeSelf ? "empty" : found + " suit parts")}, progress {opener.progress}, " +
             $"exit open {game.isOpenExitDoor}, Count {game.Count}, ST{crate.name[4]}D {PlayerPrefs.GetInt("ST" + crate.name[4] + "D")}");
         game.msgBoxEmpty.SetActive(false);
@@ -93,7 +94,7 @@ public static class Program
         for (int click = 1; click <= 2; click++)
         {
             armory.Onclick();
-            Say($"Armory slot clicked: slot {armory.Type}, jackets in the inventory {game.Slots.Where(s => s.Type == ItemType.Jacket).Sum(s => s.Count)}, max health {game.playerData.maxHealth}");
+            Say($"Armory slot clicked: slot {armory.Type}, jackets in the inventory {Count(ItemType.Jacket)}, max health {game.playerData.maxHealth}");
         }
 
         Say("Animals: the wolf spawns and chases the player");
@@ -113,7 +114,7 @@ public static class Program
         Say($"The player hits the wolf: health bar {wolf.GetComponentInChildren<BotHealthBar>().Percent:0.##}");
         wolf.GetHit(10);
         Run(2);
-        Say($"The wolf is dead: scores {game.scores}, experience {game.playerXP}, fried meat {game.Slots.Where(s => s.Type == ItemType.FriedMeat).Sum(s => s.Count)}");
+        Say($"The wolf is dead: scores {game.scores}, experience {game.playerXP}, fried meat {Count(ItemType.FriedMeat)}");
 
         float before = Vector3.Distance(deer.transform.position, player.position);
         deer.GetHit(1);

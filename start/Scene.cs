@@ -34,6 +34,13 @@ public static class Scene
         return crate;
     }
 
+    /// <summary>The analytics keys, as the inspector sets them: "iosFree-key" for _iosFreeApiKey.</summary>
+    public static void SetApiKeys(LANRIDORFlurry analytics)
+    {
+        foreach (var key in new[] { "_iosFullApiKey", "_iosFreeApiKey", "_androidGooglePlayApiKey", "_androidAmazonApiKey" })
+            StandInPlayerLoop.SetField(analytics, key, key.Substring(1).Replace("ApiKey", "-key"));
+    }
+
     static BotController Bot(GameObject go, BotType type, BotAggressiveness behaviour)
     {
         go.AddComponent<Rigidbody>();
@@ -94,8 +101,7 @@ public static class Scene
 
         var analytics = Make("LANRIDORFlurry").AddComponent<LANRIDORFlurry>();
         analytics.appType = AppType.Free;
-        foreach (var key in new[] { "_iosFullApiKey", "_iosFreeApiKey", "_androidGooglePlayApiKey", "_androidAmazonApiKey" })
-            StandInPlayerLoop.SetField(analytics, key, key.Substring(1).Replace("ApiKey", "-key"));
+        SetApiKeys(analytics);
 
         var day = Make("DayNight").AddComponent<DayNightSurvival>();
         day.time = 0.49f;

@@ -290,8 +290,7 @@ public class GameTests
         var prefab = Loop.Prefab("LANRIDORFlurry");
         var analytics = prefab.AddComponent<LANRIDORFlurry>();
         analytics.appType = type;
-        foreach (var key in new[] { "_iosFullApiKey", "_iosFreeApiKey", "_androidGooglePlayApiKey", "_androidAmazonApiKey" })
-            Loop.SetField(analytics, key, key.Substring(1).Replace("ApiKey", "-key"));
+        Scene.SetApiKeys(analytics);
         Assert.Contains("Flurry session: iOS key " + keys, Output(() => UnityEngine.Object.Instantiate(prefab, Vector3.one, Quaternion.identity)));
     }
 
