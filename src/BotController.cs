@@ -237,8 +237,8 @@ public class BotController : MonoBehaviour
 
                 if (HealthCurrent > 0)
                 {
-                    // This timer only ever grows once set positive, and OnTriggerExit only resets
-                    // it to 0, so as written it stays at 0 and the 3 second removal does not fire.
+                    // Once OnTriggerExit starts this timer, a bot that left the border is removed
+                    // after 3 seconds.
                     uwtmr = uwtmr > 0 ? uwtmr + Time.deltaTime : 0;
                     if (uwtmr > 3)
                     {
@@ -590,7 +590,7 @@ public class BotController : MonoBehaviour
     {
         if (col.tag != "Player" && HealthCurrent > 0 && col.tag == "botBorder" && Type != BotType.Fish)
         {
-            uwtmr = 0;
+            uwtmr = Time.deltaTime;
         }
     }
 

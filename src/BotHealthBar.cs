@@ -44,7 +44,7 @@ public class BotHealthBar : MonoBehaviour
             Percent = Bot.HealthCurrent / Bot.HealthMax;
             BarIndicatorTransform.localScale = new Vector3(Percent, BarIndicatorTransform.localScale.y, BarIndicatorTransform.localScale.z);
             // The back part fills the remainder, e.g. 0.3 when health is 0.7.
-            BarBackTransform.localScale = new Vector3(1 - Percent, BarIndicatorTransform.localScale.y, BarIndicatorTransform.localScale.z);
+            BarBackTransform.localScale = new Vector3(1 - Percent, BarBackTransform.localScale.y, BarBackTransform.localScale.z);
             transform.rotation = CameraTransform.rotation;
         }
     }

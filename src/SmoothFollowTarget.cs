@@ -6,8 +6,8 @@ public class SmoothFollowTarget : MonoBehaviour {
     public float height = 1f;
 
     void Update(){
-        // height scales the target's y instead of offsetting it. y 4 with height 0.5 gives 2.
-        Vector3 position = new Vector3(target.position.x, target.position.y * height, target.position.z);
+        // height offsets the follower above the target: y 4 with height 0.5 gives 4.5.
+        Vector3 position = new Vector3(target.position.x, target.position.y + height, target.position.z);
         transform.position = position;
     }
 }

@@ -333,11 +333,11 @@ public class GameTests
     }
 
     [Fact]
-    public void TheFollowerKeepsToTheTarget_WithItsHeightScaled()
+    public void TheFollowerKeepsToTheTarget_ItsHeightAboveIt()
     {
         Fresh();
-        game.pltr.position = new Vector3(3, 4, 5);
+        game.pltr.position = new Vector3(3, 0, 5);
         Loop.Frame();
-        Assert.Equal(new Vector3(3, 2, 5), Find<SmoothFollowTarget>().transform.position);
+        Assert.Equal(new Vector3(3, 0.5f, 5), Find<SmoothFollowTarget>().transform.position);
     }
 }
