@@ -49,16 +49,16 @@ public class BotController : MonoBehaviour
     private float runSpeed;
     private float turnSpeed;
     private float attackTimer;
-    private float wtmr;
-    private float tmr;
-    private float uwtmr;
-    private Transform pltr;
-    private Quaternion tq;
+    private float turnAwayTimer;
+    private float stateTimer;
+    private float outsideBorderTimer;
+    private Transform player;
+    private Quaternion facing;
     private AudioSource sound;
     private Animator animator;
     private Animation animation;
     private Rigidbody rb;
-    private Vector3 v0;
+    private Vector3 startPosition;
 
     // Use this for initialization
     void Awake()
@@ -66,8 +66,8 @@ public class BotController : MonoBehaviour
         // Health starts full, so the "damaged" check (HealthCurrent < HealthMax) is false until
         // the first hit.
         HealthCurrent = HealthMax;
-        pltr = GameController.Instance.pltr;
-        tq = transform.rotation;
+        player = GameController.Instance.pltr;
+        facing = transform.rotation;
         sound = GetComponent<AudioSource>();
 
         if (SoundAttack != null && SoundDeath != null && SoundGetHit != null)
@@ -87,12 +87,12 @@ public class BotController : MonoBehaviour
         }
 
         rb = GetComponent<Rigidbody>();
-        v0 = transform.position;
+        startPosition = transform.position;
     }
 
     void Start()
     {
-        pltr = GameController.Instance.pltr;
+        player = GameController.Instance.pltr;
     }
 
     void OnEnable()
@@ -119,9 +119,9 @@ public class BotController : MonoBehaviour
     /// parameters. Walk and Run also pick a random yaw rate in degrees per second, and do so even
     /// without animation.
     /// </summary>
-    void ChangeState(BotState a)
+    void ChangeState(BotState newState)
     {
-        State = a;
+        State = newState;
 
         if(WithAnimation)
         {
@@ -239,8 +239,8 @@ public class BotController : MonoBehaviour
                 {
                     // Once OnTriggerExit starts this timer, a bot that left the border is removed
                     // after 3 seconds.
-                    uwtmr = uwtmr > 0 ? uwtmr + Time.deltaTime : 0;
-                    if (uwtmr > 3)
+                    outsideBorderTimer = outsideBorderTimer > 0 ? outsideBorderTimer + Time.deltaTime : 0;
+                    if (outsideBorderTimer > 3)
                     {
                         if (BotSpawnPoint.Bots.Contains(gameObject))
                         {
@@ -295,20 +295,20 @@ public class BotController : MonoBehaviour
                         transform.rotation = Quaternion.Euler(new Vector3(0f, transform.rotation.eulerAngles.y, 0f));
                     }
 
-                    // wtmr is a cooldown after turning away from water or an obstacle; random
-                    // state picks and player tracking pause until it reaches exactly 0.
-                    wtmr = wtmr > 0 ? wtmr - Time.deltaTime : 0;
+                    // turnAwayTimer is a cooldown after turning away from water or an obstacle;
+                    // random state picks and player tracking pause until it reaches exactly 0.
+                    turnAwayTimer = turnAwayTimer > 0 ? turnAwayTimer - Time.deltaTime : 0;
 
-                    if (wtmr == 0)
+                    if (turnAwayTimer == 0)
                     {
-                        tmr += Time.deltaTime;
+                        stateTimer += Time.deltaTime;
                         // Every 2 seconds one of 10 values is drawn: 1 gives Walk or Idle by type,
                         // 2 Run, 3 Walk, the rest keep the current state.
-                        if (tmr > 2f)
+                        if (stateTimer > 2f)
                         {
-                            tmr = 0f;
-                            int a = UnityEngine.Random.Range(0, 10);
-                            if (a == 1)
+                            stateTimer = 0f;
+                            int roll = UnityEngine.Random.Range(0, 10);
+                            if (roll == 1)
                             {
                                 if (Type != BotType.Ground)
                                 {
@@ -320,11 +320,11 @@ public class BotController : MonoBehaviour
                                 }
 
                             }
-                            else if (a == 2)
+                            else if (roll == 2)
                             {
                                 ChangeState(BotState.Run);
                             }
-                            else if (a == 3)
+                            else if (roll == 3)
                             {
                                 ChangeState(BotState.Walk);
                             }
@@ -340,7 +340,7 @@ public class BotController : MonoBehaviour
                                 {
                                     // Horizontal Manhattan distance; fish only re-aim at the
                                     // player when more than 5 units off in x plus z.
-                                    if (Mathf.Abs(transform.position.x - pltr.position.x) + Mathf.Abs(transform.position.z - pltr.position.z) > 5)
+                                    if (Mathf.Abs(transform.position.x - player.position.x) + Mathf.Abs(transform.position.z - player.position.z) > 5)
                                     {
                                         transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up);
                                         turnSpeed = 0;
@@ -348,9 +348,9 @@ public class BotController : MonoBehaviour
 
                                     // Fish close a vertical gap over 1 unit with a small force
                                     // scaled by deltaTime before steering horizontally.
-                                    if (Mathf.Abs(transform.position.y - pltr.position.y) > 1)
+                                    if (Mathf.Abs(transform.position.y - player.position.y) > 1)
                                     {
-                                        if(transform.position.y > pltr.position.y)
+                                        if(transform.position.y > player.position.y)
                                         {
                                             rb.AddForce(new Vector3(0f, -5f * Time.deltaTime, 0));
                                         }
@@ -369,10 +369,10 @@ public class BotController : MonoBehaviour
                                     transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up);
                                 }
 
-                                tq = transform.rotation;
+                                facing = transform.rotation;
                                 // Only yaw is kept so the bot never pitches or rolls while facing
                                 // the player.
-                                transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y, 0f));
+                                transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y, 0f));
 
                                 // The cooldown clamps to 0 so the equality test below can succeed;
                                 // one attack per AttackTime seconds.
@@ -421,13 +421,13 @@ public class BotController : MonoBehaviour
 
                             else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Flee)
                             {
-                                transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y, 0f));
+                                transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y, 0f));
 
                                 transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up);
-                                tq = transform.rotation;
+                                facing = transform.rotation;
                                 // Fleeing bots face directly away from the player by adding 180
                                 // degrees to the look yaw.
-                                transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y + 180, 0f));
+                                transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y + 180, 0f));
                                 runSpeed = MoveSpeed;
                             }
                             else
@@ -571,17 +571,17 @@ public class BotController : MonoBehaviour
             // Land animals touching water get a 5 second cooldown and turn back 180 degrees.
             if (col.gameObject.layer == LayerMask.NameToLayer("Water") && Type != BotType.Fish)
             {
-                wtmr = 5;
+                turnAwayTimer = 5;
                 turnSpeed = 0;
-                tq = transform.rotation;
-                transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y + 180, 0f));
+                facing = transform.rotation;
+                transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y + 180, 0f));
             }
             else if (!WithAnimation && Type != BotType.Ground)
             {
-                wtmr = 10;
+                turnAwayTimer = 10;
                 turnSpeed = 0;
-                tq = transform.rotation;
-                transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0f));
+                facing = transform.rotation;
+                transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0f));
             }
         }
     }
@@ -590,20 +590,20 @@ public class BotController : MonoBehaviour
     {
         if (col.tag != "Player" && HealthCurrent > 0 && col.tag == "botBorder" && Type != BotType.Fish)
         {
-            uwtmr = Time.deltaTime;
+            outsideBorderTimer = Time.deltaTime;
         }
     }
 
     void OnCollisionEnter(Collision col)
     {
-        // Requiring wtmr == 0 stops repeated collisions from flipping the bot back and forth
-        // within the 3 second cooldown.
-        if (!WithAnimation && Type != BotType.Ground && wtmr == 0)
+        // Requiring turnAwayTimer == 0 stops repeated collisions from flipping the bot back and
+        // forth within the 3 second cooldown.
+        if (!WithAnimation && Type != BotType.Ground && turnAwayTimer == 0)
         {
-            wtmr = 3;
+            turnAwayTimer = 3;
             turnSpeed = 0;
-            tq = transform.rotation;
-            transform.rotation = Quaternion.Euler(new Vector3(0f, tq.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0f));
+            facing = transform.rotation;
+            transform.rotation = Quaternion.Euler(new Vector3(0f, facing.eulerAngles.y + 180 + UnityEngine.Random.Range(-50, 50), 0f));
         }
     }
 
