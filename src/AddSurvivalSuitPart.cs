@@ -4,7 +4,7 @@ public class AddSurvivalSuitPart : MonoBehaviour {
 
 
     public int progress;
-    int j;
+    int roll;
     public int countBox = 10;
     public int count = 5;
     public int percentAdd = 35;
@@ -16,17 +16,17 @@ public class AddSurvivalSuitPart : MonoBehaviour {
     /// </summary>
     public void addSurvivalPart() {
         GameObject[] boxs = GameObject.FindGameObjectsWithTag("Boxs");
-        // The integer Range excludes its maximum, so j is 1 to 99; with percentAdd 35, 34 of the
-        // 99 values win.
-        j = UnityEngine.Random.Range(1, 100);
+        // The integer Range excludes its maximum, so roll is 1 to 99; with percentAdd 35, 34 of
+        // the 99 values win.
+        roll = UnityEngine.Random.Range(1, 100);
 
         // At least one object tagged Boxs must exist, since boxs[n] is read below.
-        float dist = 9999999f;
+        float nearest = 9999999f;
         for(int i = 0; i < boxs.Length; i++) {
-            float a = Vector3.Distance(boxs[i].transform.position, GameController.Instance.pltr.position);
-            if(a < dist) {
+            float distance = Vector3.Distance(boxs[i].transform.position, GameController.Instance.pltr.position);
+            if(distance < nearest) {
                 n = i;
-                dist = a;
+                nearest = distance;
             }
         }
         // Each opened crate, won or empty, is one fewer for CheckCount.
@@ -34,7 +34,7 @@ public class AddSurvivalSuitPart : MonoBehaviour {
      
     
            
-        if(j < percentAdd) {
+        if(roll < percentAdd) {
             GameController.Instance.LootTheItem(ItemType.SurvivalSuitPart);
             GameController.Instance.LootTheItem(ItemType.SurvivalSuitPart);
             GameController.Instance.LootTheItem(ItemType.SurvivalSuitPart);
