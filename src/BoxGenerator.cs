@@ -46,54 +46,54 @@ public class BoxGenerator : MonoBehaviour {
 
     public void Generate()
     {
-        int a = 0;
-        int b = 0; 
-        int c = 0;
+        int spot = 0;
+        int first = 0; 
+        int end = 0;
 
-        // Count 1 to 5 selects a band of spots in GameController boxs; any other Count leaves b
-        // and c at 0 and picks index 0.
+        // Count 1 to 5 selects a band of spots in GameController boxs; any other Count leaves
+        // first and end at 0 and picks index 0.
         if (Count == 1)
         {
-            b = 0;
-            c = 2;
+            first = 0;
+            end = 2;
         }
 
         if (Count == 2)
         {
-            b = 3;
-            c = 5;
+            first = 3;
+            end = 5;
         }
 
         if (Count == 3)
         {
-            b = 6;
-            c = 8;
+            first = 6;
+            end = 8;
         }
 
         if (Count == 4)
         {
-            b = 9;
-            c = 11;
+            first = 9;
+            end = 11;
         }
 
         if (Count == 5)
         {
-            b = 12;
-            c = 15;
+            first = 12;
+            end = 15;
         }
 
-         // The integer Random.Range excludes c, e.g. Count 1 picks index 0 or 1, never 2.
-         a = Random.Range(b, c);
-         transform.position = GameController.Instance.boxs[a].transform.position;
+         // The integer Random.Range excludes end, e.g. Count 1 picks index 0 or 1, never 2.
+         spot = Random.Range(first, end);
+         transform.position = GameController.Instance.boxs[spot].transform.position;
 
         if (PlayerPrefs.HasKey("PS1X") && PlayerPrefs.HasKey("PS1Y") && PlayerPrefs.HasKey("PS1Z"))
         {
             Debug.Log("Load ST1 from PP");
             transform.position =
-                new Vector3((float)PlayerPrefs.GetInt("PS1X"), (float)PlayerPrefs.GetInt("PS1Y"), (float)PlayerPrefs.GetInt("PS1Z"));
+                new Vector3(PlayerPrefs.GetInt("PS1X"), PlayerPrefs.GetInt("PS1Y"), PlayerPrefs.GetInt("PS1Z"));
         }
 
-        Debug.Log("###########POSITION" + a);
+        Debug.Log("###########POSITION" + spot);
     }
 
     void Update()

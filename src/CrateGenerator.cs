@@ -38,10 +38,10 @@ public abstract class CrateGenerator<T> : MonoBehaviour where T : CrateGenerator
     /// its three spots, Count 5 one of 12 to 14, any other Count index 0.
     /// </summary>
     public void Generate() {
-        int b = Count >= 1 && Count <= 5 ? (Count - 1) * 3 : 0;
-        int c = Count == 5 ? 15 : Count >= 1 && Count <= 4 ? b + 2 : 0;
-        int a = Random.Range(b, c);
-        transform.position = GameController.Instance.boxs[a].transform.position;
+        int first = Count >= 1 && Count <= 5 ? (Count - 1) * 3 : 0;
+        int end = Count == 5 ? 15 : Count >= 1 && Count <= 4 ? first + 2 : 0;
+        int spot = Random.Range(first, end);
+        transform.position = GameController.Instance.boxs[spot].transform.position;
 
         string key = "PS" + Number;
         if(PlayerPrefs.HasKey(key + "X") && PlayerPrefs.HasKey(key + "Y") && PlayerPrefs.HasKey(key + "Z")) {
@@ -49,7 +49,7 @@ public abstract class CrateGenerator<T> : MonoBehaviour where T : CrateGenerator
             transform.position = new Vector3(PlayerPrefs.GetInt(key + "X"), PlayerPrefs.GetInt(key + "Y"), PlayerPrefs.GetInt(key + "Z"));
         }
 
-        Debug.Log("###########POSITION" + a);
+        Debug.Log("###########POSITION" + spot);
     }
 
     void Update() {
