@@ -12,10 +12,9 @@ public class BoxNewGen : MonoBehaviour
     public MapaPosition1[] mps;
     public int t;
 
-    private bool flag;
-    private int k;
-    private int tk;
-    private GameObject g;
+    private bool respawnDue;
+    private int standing;
+    private GameObject crate;
 
     // Use this for initialization
     void Start()
@@ -31,7 +30,7 @@ public class BoxNewGen : MonoBehaviour
         if (t > 30)
         {
             t = 0;
-            if (flag)
+            if (respawnDue)
             {
                 for (int i = 0; i < newBoxes.Length; i++)
                 {
@@ -39,29 +38,29 @@ public class BoxNewGen : MonoBehaviour
 
                     // New crates spawn 100 units below the origin; the mps entry takes each one's
                     // transform to position it.
-                    g = (GameObject) Instantiate(newBoxes[i], new Vector3(0, -100, 0), Quaternion.identity);
-                    g.transform.parent = this.transform;
-                    boxes[i] = g;
-                    mps[i].pltr = g.transform;
+                    crate = (GameObject) Instantiate(newBoxes[i], new Vector3(0, -100, 0), Quaternion.identity);
+                    crate.transform.parent = this.transform;
+                    boxes[i] = crate;
+                    mps[i].pltr = crate.transform;
                 }
 
-                flag = false;
+                respawnDue = false;
             }
             else
             {
-                k = boxes.Length;
+                standing = boxes.Length;
                 for (int i = 0; i < boxes.Length; i++)
                 {
                     if (boxes[i] == null)
                     {
-                        k = k - 1;
+                        standing = standing - 1;
                     }
                 }
                 // Respawn happens only when every entry in boxes is null, i.e. all crates were
                 // collected and destroyed.
-                if (k == 0)
+                if (standing == 0)
                 {
-                    flag = true;
+                    respawnDue = true;
                 }
             }
         }
