@@ -2,13 +2,13 @@ using UnityEngine;
 using System.Collections;
 
 public class REmitter : MonoBehaviour {
-    ParticleSystem pS;
+    ParticleSystem particles;
     bool isReady;
     public int minSec = 1;
     public int maxSec = 12;
     // Use this for initialization
     void Start () {
-        pS = GetComponent<ParticleSystem>();
+        particles = GetComponent<ParticleSystem>();
         StartCoroutine(Timer());
         // Holder polls every 1.5 s and restarts only after both waits finish, so cycles never
         // overlap.
@@ -17,10 +17,10 @@ public class REmitter : MonoBehaviour {
 	
     IEnumerator Timer(){
         isReady = false;
-        pS.Play(true);
+        particles.Play(true);
         // The integer Range excludes maxSec, so with 1 and 12 each wait is 1 to 11 whole seconds.
         yield return new WaitForSeconds(Random.Range(minSec, maxSec));
-        pS.Stop(true);
+        particles.Stop(true);
         yield return new WaitForSeconds(Random.Range(minSec, maxSec));
         isReady = true;
     }
