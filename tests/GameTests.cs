@@ -1,5 +1,5 @@
-// Each job through the game's own classes, joined as the start joins them (Scene), then the rules
-// that the jobs rest on. The scene and the singletons are one per process: tests run one after
+// Each feature through the game's own classes, joined as the start joins them (Scene), then the
+// rules that the features rest on. The scene and the singletons are one per process: tests run one after
 // another, each from a fresh scene.
 using System;
 using System.IO;
