@@ -1,6 +1,6 @@
 // Each feature through the game's own classes, joined as the start joins them (Scene), then the
-// rules that the features rest on. The scene and the singletons are one per process: tests run one after
-// another, each from a fresh scene.
+// rules that the features rest on. The scene and the singletons are one per process: tests run one
+// after another, each from a fresh scene.
 using System;
 using System.IO;
 using System.Linq;
